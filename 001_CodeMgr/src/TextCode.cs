@@ -1,0 +1,86 @@
+using System;
+
+namespace CodeMgr
+{
+	/// <summary> TextCode.cs
+	/// Encapsulates simple xml text code
+	/// </summary>
+	
+
+	public class TextCode
+	{
+		private string code;
+		
+		
+		public TextCode()
+		{
+			code = "";
+		}
+		
+		
+		public TextCode(string argCode)
+		{
+			code = argCode;
+		}
+		
+		
+		public string getCode()
+		{
+			return code;
+		}
+		
+		
+		public void setCode(string codeArg)
+		{
+			code = codeArg;
+		}
+		
+		
+		/// <summary> strings are replaced with non XML specific code
+		/// e.g. &lt; is replaced by &amp;lt; </summary>
+		/// <param name="argStr"> string to replace </param>
+		/// <returns> new string object()
+		/// </returns>
+
+		public string ReplaceSpecial(string argStr)
+		{
+			// The angle brackets are replaced before the ampersand. Only an ampersand with a space
+			// on each side is encoded, and the spaces are dropped: "a & b" becomes "a&amp;b".
+			string corrected = argStr.Replace("<", "&lt;");
+			corrected = corrected.Replace(">", "&gt;");
+			corrected = corrected.Replace(" & ", "&amp;");
+			return corrected;
+		}
+		
+		
+		/// <summary> strings are replaced with XML specific code
+		/// e.g. &amp;lt; is replaced by &lt;
+		/// </summary>
+		/// <param name="argStr"> string to replace </param>
+		/// <returns> new string object()
+		/// </returns>
+
+		public string ReverseSpecial(string argStr)
+		{
+			string corrected = argStr.Replace("&lt;", "<");
+			corrected = corrected.Replace("&gt;", ">");
+			// This restores the spaces, so "a&amp;b" becomes "a & b" again. That round-trips only
+			// the spaced form.
+			corrected = corrected.Replace("&amp;", " & ");
+			return corrected;
+		}
+		
+		
+		/// <summary> used to save node snippet to xml </summary>
+		/// <returns>string of xml non_serialized data</returns>
+
+		public string ToXML()
+		{
+			System.Text.StringBuilder strBuilder = new System.Text.StringBuilder();
+			// The code is inserted verbatim between the tags. Any escaping must already have been
+			// applied by the caller.
+			strBuilder.Append("	<SCODE>\r\n		" + code + "\r\n	</SCODE>\r\n");
+			return strBuilder.ToString();
+		}
+	}
+}
