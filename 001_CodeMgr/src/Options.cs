@@ -209,11 +209,11 @@ namespace CodeMgr
 
 				StreamReader repoReader = new StreamReader(FILE_NAME); // open options file for reading
 								
-				// A line is kept when IndexOf returns -1 or 0. Only lines containing the entry
-				// after their first character are dropped.
+				// A line is kept only when IndexOf returns -1. A line that contains the entry
+				// anywhere is dropped.
 				ArrayList lines = new ArrayList();                     // store lines from options file
 				while((temp = repoReader.ReadLine()) != null)   // read options file
-					if(temp.IndexOf(argEntry) <= 0)                         // all lines except the ones we want to remove
+					if(temp.IndexOf(argEntry) < 0)                         // all lines except the ones we want to remove
 						lines.Add(temp);                                   // store line to save back to options file
 				repoReader.Close();
 

@@ -604,8 +604,8 @@ namespace CodeMgr
 		public int RemoveNodes(string filePath, string repoSchema)
 		{
 			int opRes = 0;
-			// The repository is read once, before any deletion. The child lists and sibling lists
-			// below come from this snapshot.
+			// The repository is read once, before any deletion. The child list below comes from
+			// this snapshot; the siblings are read again after the removal.
 			ArrayList objects = LoadNodes(filePath, repoSchema);
 			// Children are removed first and depth first. Each recursive call reloads and rewrites
 			// the file.
@@ -630,7 +630,7 @@ namespace CodeMgr
 			{
 					TNode parent = new TNode();
 					parent.Load(getTreeInfo().getParentID(), filePath, repoSchema);
-					ArrayList siblings = parent.GetMyChildren(objects);
+					ArrayList siblings = parent.GetMyChildren(LoadNodes(filePath, repoSchema));
 					// GetMyChildren returns null when the parent is not flagged as having
 					// children. That case skips the update.
 					if(siblings != null && siblings.Count == 0)

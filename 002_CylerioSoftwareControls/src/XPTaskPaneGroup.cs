@@ -360,7 +360,8 @@ namespace Cylerio.Software.Controls
 			if(!moving)
 			{
 				// Collapse distance: with a height of 104 and a 24-pixel header, delt is 80, so
-				// the loop takes 19 steps of 4 pixels and the final step removes the last 4.
+				// the loop takes 19 steps of 4 pixels and the final step removes the last 4, moving
+				// the groups below and the children by that same last amount.
 				int delt = this.Height - title.Height;
 				int i = 0;
 				
@@ -392,9 +393,10 @@ namespace Cylerio.Software.Controls
 					}
 					if(this.Height > title.Height)
 					{
+						int last = this.Height - title.Height;
 						this.Height -= (this.Height - title.Height);
-						((XPTaskPane)this.Parent).GroupMoved(this.Name,(this.Height - title.Height),this.Top);
-						MoveChildren((this.Height - title.Height));
+						((XPTaskPane)this.Parent).GroupMoved(this.Name,-last,this.Top);
+						MoveChildren(-last);
 						Application.DoEvents();
 						System.Threading.Thread.Sleep(3);
 					}
@@ -416,9 +418,10 @@ namespace Cylerio.Software.Controls
 					}
 					if(this.Height < oldHeight)
 					{
+						int last = oldHeight - this.Height;
 						this.Height += (oldHeight - this.Height);
-						((XPTaskPane)this.Parent).GroupMoved(this.Name,(oldHeight - this.Height),this.Top);
-						MoveChildren((oldHeight - this.Height));
+						((XPTaskPane)this.Parent).GroupMoved(this.Name,last,this.Top);
+						MoveChildren(last);
 						Application.DoEvents();
 						System.Threading.Thread.Sleep(3);
 					}
