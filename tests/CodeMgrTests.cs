@@ -216,11 +216,17 @@ namespace Tests
 				+ "	<INFO>\r\n		<TITLE>T</TITLE>\r\n		<VERSION>2</VERSION>\r\n		<AUTHOR>A</AUTHOR>\r\n		<TIMESTAMP>S</TIMESTAMP>\r\n		<DESCRIPTION>D</DESCRIPTION>\r\n	</INFO>\r\n"
 				+ "	<SCODE>\r\n		x\r\n	</SCODE>\r\n</TNODE>", node.ToXML());
 
-			Assert.Equal("if(a &lt; b&amp;c &gt; d)", node.ReplaceSpecial("if(a < b & c > d)"));
-			Assert.Equal("if(a < b & c > d)", node.getCode().ReverseSpecial(node.getCode().ReplaceSpecial("if(a < b & c > d)")));
-
 			Assert.True(node.getInfo().Equals(new Info("T", "other version", "A", "S", "D")));
 			Assert.False(node.getInfo().Equals(new Info("T", "2", "B", "S", "D")));
+
+			Assert.Equal("if(a &lt; b &amp; c &gt; d)", node.ReplaceSpecial("if(a < b & c > d)"));
+			node.setInfo(new Info("R&D <x>", "2", "A", "S", "D"));
+			node.setCode(new TextCode(node.ReplaceSpecial("a&&b < &lt;")));
+			System.Xml.XmlDocument xml = new System.Xml.XmlDocument();
+			xml.LoadXml(node.ToXML());
+			Assert.Equal("R&D <x>", xml.SelectSingleNode("/TNODE/INFO/TITLE").InnerText);
+			Assert.Equal("a&&b < &lt;", xml.SelectSingleNode("/TNODE/SCODE").InnerText.Trim());
+			Assert.Equal("a&&b < &lt;", node.getCode().ReverseSpecial(node.getCode().getCode()));
 		}
 	}
 }

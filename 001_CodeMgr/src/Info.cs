@@ -127,13 +127,12 @@ namespace CodeMgr
 		{
 			System.Text.StringBuilder strBuilder = new System.Text.StringBuilder("");
 			strBuilder.Append("	<INFO>\r\n");
-			// Field values are appended unescaped. Any markup they contain goes into the XML as
-			// written.
-			strBuilder.Append("		<TITLE>");strBuilder.Append(title);strBuilder.Append("</TITLE>\r\n");
-			strBuilder.Append("		<VERSION>");strBuilder.Append(version);strBuilder.Append("</VERSION>\r\n");
-			strBuilder.Append("		<AUTHOR>");strBuilder.Append(author);strBuilder.Append("</AUTHOR>\r\n");
-			strBuilder.Append("		<TIMESTAMP>");strBuilder.Append(timeStamp);strBuilder.Append("</TIMESTAMP>\r\n");
-			strBuilder.Append("		<DESCRIPTION>");strBuilder.Append(description);strBuilder.Append("</DESCRIPTION>\r\n");
+			// Field values are escaped, so an ampersand or angle bracket in them stays text.
+			strBuilder.Append("		<TITLE>");strBuilder.Append(System.Security.SecurityElement.Escape(title));strBuilder.Append("</TITLE>\r\n");
+			strBuilder.Append("		<VERSION>");strBuilder.Append(System.Security.SecurityElement.Escape(version));strBuilder.Append("</VERSION>\r\n");
+			strBuilder.Append("		<AUTHOR>");strBuilder.Append(System.Security.SecurityElement.Escape(author));strBuilder.Append("</AUTHOR>\r\n");
+			strBuilder.Append("		<TIMESTAMP>");strBuilder.Append(System.Security.SecurityElement.Escape(timeStamp));strBuilder.Append("</TIMESTAMP>\r\n");
+			strBuilder.Append("		<DESCRIPTION>");strBuilder.Append(System.Security.SecurityElement.Escape(description));strBuilder.Append("</DESCRIPTION>\r\n");
 			strBuilder.Append("	</INFO>\r\n");
 			
 			return strBuilder.ToString();

@@ -309,9 +309,9 @@ namespace CodeMgr
 
 		public string ReplaceSpecial(string argStr)
 		{
-			string corrected = argStr.Replace("<", "&lt;");
+			string corrected = argStr.Replace("&", "&amp;");
+			corrected = corrected.Replace("<", "&lt;");
 			corrected = corrected.Replace(">", "&gt;");
-			corrected = corrected.Replace(" & ", "&amp;");
 			return corrected;
 		}
 
@@ -327,7 +327,7 @@ namespace CodeMgr
 		{
 			string corrected = argStr.Replace("&lt;", "<");
 			corrected = corrected.Replace("&gt;", ">");
-			corrected = corrected.Replace("&amp;", " & ");
+			corrected = corrected.Replace("&amp;", "&");
 			return corrected;
 		}
 

@@ -44,11 +44,11 @@ namespace CodeMgr
 
 		public string ReplaceSpecial(string argStr)
 		{
-			// The angle brackets are replaced before the ampersand. Only an ampersand with a space
-			// on each side is encoded, and the spaces are dropped: "a & b" becomes "a&amp;b".
-			string corrected = argStr.Replace("<", "&lt;");
+			// The ampersand is replaced first, so the entities added for the angle brackets are
+			// not encoded again: "a & b<c" becomes "a &amp; b&lt;c".
+			string corrected = argStr.Replace("&", "&amp;");
+			corrected = corrected.Replace("<", "&lt;");
 			corrected = corrected.Replace(">", "&gt;");
-			corrected = corrected.Replace(" & ", "&amp;");
 			return corrected;
 		}
 		
@@ -64,9 +64,8 @@ namespace CodeMgr
 		{
 			string corrected = argStr.Replace("&lt;", "<");
 			corrected = corrected.Replace("&gt;", ">");
-			// This restores the spaces, so "a&amp;b" becomes "a & b" again. That round-trips only
-			// the spaced form.
-			corrected = corrected.Replace("&amp;", " & ");
+			// The ampersand is restored last, so an escaped "&amp;lt;" gives back the text "&lt;".
+			corrected = corrected.Replace("&amp;", "&");
 			return corrected;
 		}
 		

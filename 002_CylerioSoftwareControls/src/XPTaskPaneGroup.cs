@@ -109,6 +109,9 @@ namespace Cylerio.Software.Controls
 				else if(XPTaskPane.UXThemeColor.Equals("HomeStead"))
 					pic.ImageIndex += 8;
 			}
+			// A collapsed group keeps the collapsed arrow, one below the expanded one.
+			if(this.Height <= title.Height)
+				pic.ImageIndex -= 1;
 			this.Refresh();
 		}
 
@@ -488,7 +491,7 @@ namespace Cylerio.Software.Controls
 		{
 			// Moves during animation are ignored.
 			if(moving) return;
-			base.OnResize (e);
+			base.OnMove (e);
 		}
 
 		private void title_Clicked(object sender, System.EventArgs e)
@@ -496,11 +499,12 @@ namespace Cylerio.Software.Controls
 			try
 			{
 				// Never null, since the constructor always subscribes this_HeaderClick. Exceptions
-				// from any handler are swallowed.
+				// from any handler are swallowed, and the group takes clicks again.
 				headerClickHandler(sender,e);
 			}
 			catch(Exception)
 			{
+				moving = false;
 			}
 		}
 	}
