@@ -397,7 +397,7 @@ namespace Cylerio.Software.Controls
 					if(this.Height > title.Height)
 					{
 						int last = this.Height - title.Height;
-						this.Height -= (this.Height - title.Height);
+						this.Height -= last;
 						((XPTaskPane)this.Parent).GroupMoved(this.Name,-last,this.Top);
 						MoveChildren(-last);
 						Application.DoEvents();
@@ -422,7 +422,7 @@ namespace Cylerio.Software.Controls
 					if(this.Height < oldHeight)
 					{
 						int last = oldHeight - this.Height;
-						this.Height += (oldHeight - this.Height);
+						this.Height += last;
 						((XPTaskPane)this.Parent).GroupMoved(this.Name,last,this.Top);
 						MoveChildren(last);
 						Application.DoEvents();
