@@ -192,7 +192,7 @@ namespace CodeMgr
 			Directory.SetCurrentDirectory(System.Windows.Forms.Application.StartupPath);
 			string fileName = Directory.GetCurrentDirectory() + "\\" + FILE_NAME;
 
-			string temp = null;
+			string line = null;
 			
 			try
 			{
@@ -212,9 +212,9 @@ namespace CodeMgr
 				// A line is kept only when IndexOf returns -1. A line that contains the entry
 				// anywhere is dropped.
 				ArrayList lines = new ArrayList();                     // store lines from options file
-				while((temp = repoReader.ReadLine()) != null)   // read options file
-					if(temp.IndexOf(argEntry) < 0)                         // all lines except the ones we want to remove
-						lines.Add(temp);                                   // store line to save back to options file
+				while((line = repoReader.ReadLine()) != null)   // read options file
+					if(line.IndexOf(argEntry) < 0)                         // all lines except the ones we want to remove
+						lines.Add(line);                                   // store line to save back to options file
 				repoReader.Close();
 
 				// Passing false truncates the file, so the kept lines fully replace its contents.
@@ -237,7 +237,7 @@ namespace CodeMgr
 			// retrieve .net's executable directory, store TNodes options file
 			Directory.SetCurrentDirectory(System.Windows.Forms.Application.StartupPath);
 			string fileName = Directory.GetCurrentDirectory() + "\\" + FILE_NAME;
-			string temp = null;
+			string url = null;
 			
 			try
 			{
@@ -257,7 +257,7 @@ namespace CodeMgr
 					if(line.StartsWith(marker))                  // if this is repository url marker
 					{
 						line = line.Substring((line.IndexOf(":") + 1));  // read line and return repository url
-						temp = line.Trim();                  // url set
+						url = line.Trim();                   // url set
 						break;
 					}
 				}
@@ -268,7 +268,7 @@ namespace CodeMgr
 				System.Windows.Forms.MessageBox.Show(e.ToString());
 			}
 
-			return temp;
+			return url;
 		}
 		
 		/// <summary> Gets debug mode entry </summary>
@@ -278,7 +278,7 @@ namespace CodeMgr
 			// retrieve .net's executable directory, store TNodes options file
 			Directory.SetCurrentDirectory(System.Windows.Forms.Application.StartupPath);
 			string fileName = Directory.GetCurrentDirectory() + "\\" + FILE_NAME;
-			string temp = null;
+			string mode = null;
 			
 			try
 			{
@@ -298,7 +298,7 @@ namespace CodeMgr
 					if(line.StartsWith(marker))                  // if this is debug mode marker
 					{
 						line = line.Substring((line.IndexOf(":") + 1));  // read line and return debug mode
-						temp = line.Trim();                  // mode set
+						mode = line.Trim();                  // mode set
 						break;
 					}
 				}
@@ -309,7 +309,7 @@ namespace CodeMgr
 				System.Windows.Forms.MessageBox.Show(e.ToString());
 			}
 
-			return temp;
+			return mode;
 		}
 	}
 }

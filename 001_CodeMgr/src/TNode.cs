@@ -606,12 +606,12 @@ namespace CodeMgr
 			int opRes = 0;
 			// The repository is read once, before any deletion. The child list below comes from
 			// this snapshot; the siblings are read again after the removal.
-			ArrayList objects = LoadNodes(filePath, repoSchema);
+			ArrayList nodes = LoadNodes(filePath, repoSchema);
 			// Children are removed first and depth first. Each recursive call reloads and rewrites
 			// the file.
 			if(getTreeInfo().getHasChildren())
 			{
-				ArrayList children = GetMyChildren(objects);
+				ArrayList children = GetMyChildren(nodes);
 
 				for(int i = 0; i < children.Count; i++)
 				{
@@ -681,7 +681,7 @@ namespace CodeMgr
 				System.Windows.Forms.MessageBox.Show(e.ToString());
 			}
 			
-			objects = null;
+			nodes = null;
 			
 			return opRes;
 		}
