@@ -221,7 +221,7 @@ namespace CodeMgr
 			string[] yourInfo = new string[] { node.getInfo().getTitle(), node.getInfo().getAuthor(), node.getInfo().getDescription(), 
 							     node.getInfo().getTimeStamp(), node.getCode().getCode() };
 
-			for(int i = 0; i < 5; i++)
+			for(int i = 0; i < myInfo.Length; i++)
 			{
 				// A node matches when any one non-empty field of the filter node occurs as a
 				// substring of the same field here. Empty filter fields are skipped, so an
@@ -245,7 +245,7 @@ namespace CodeMgr
 		
 		public int getNodeIDInt()
 		{
-			return System.Convert.ToInt32(nodeID);
+			return nodeID;
 		}
 		
 		public Info getInfo()
@@ -340,8 +340,6 @@ namespace CodeMgr
 		/// </returns>
 		public int Load(int argID, string filePath, string repoSchema)
 		{
-			TNode temp = new TNode();
-
 			int opRes = 0;
 			
 			XmlDataDocument doc = new XmlDataDocument();
@@ -448,7 +446,7 @@ namespace CodeMgr
 						row = ds.Tables["TREEINFO"].Rows[i];
 						
 						// update whether it has kids or not
-						row[("HASCHILDREN")] = "True";
+						row["HASCHILDREN"] = "True";
 					}
 			}
 			
@@ -658,7 +656,7 @@ namespace CodeMgr
 						row = ds.Tables["TREEINFO"].Rows[i];
 							
 						// update whether it has kids or not
-						row[("HASCHILDREN")] = "False";
+						row["HASCHILDREN"] = "False";
 							
 						// write out to file
 						try

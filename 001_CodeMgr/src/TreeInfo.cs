@@ -55,7 +55,7 @@ namespace CodeMgr
 		
 		public int getParentIDInt()
 		{
-			return System.Convert.ToInt32(parentID);
+			return parentID;
 		}
 		
 		
