@@ -116,7 +116,7 @@ namespace Cylerio.Software.Controls
 		}
 
 		internal bool moving = false;
-		private bool ftime = true;
+		private bool firstResize = true;
 		private int oldHeight;
 
 		public XPTaskPaneGroup()
@@ -236,10 +236,10 @@ namespace Cylerio.Software.Controls
 			title.Left = title.Height;
 			title.Width = this.Width - image.Height - 8;
 			// Records the first height seen, so oldHeight is set before any fade divides by it.
-			if(ftime)
+			if(firstResize)
 			{
 				oldHeight = this.Height;
-				ftime = false;
+				firstResize = false;
 			}
 			// Keeps the arrow 2 pixels from the right edge whatever the width.
 			pic.Location = new Point(Width - pic.Width - 2,3);
@@ -362,11 +362,10 @@ namespace Cylerio.Software.Controls
 		{
 			if(!moving)
 			{
-				// Collapse distance: with a height of 104 and a 24-pixel header, delt is 80, so
+				// Collapse distance: with a height of 104 and a 24-pixel header, distance is 80, so
 				// the loop takes 19 steps of 4 pixels and the final step removes the last 4, moving
 				// the groups below and the children by that same last amount.
-				int delt = this.Height - title.Height;
-				int i = 0;
+				int distance = this.Height - title.Height;
 				
 				// Stays set until the animation ends, so a click that arrives during
 				// Application.DoEvents is ignored and OnResize, OnMove and painting take their
@@ -383,8 +382,7 @@ namespace Cylerio.Software.Controls
 					// so the index one lower is the collapsed arrow.
 					pic.ImageIndex = pic.ImageIndex - 1;
 					pic.Refresh();
-					i = 0;
-					for(; i < delt - 4;i += 4)
+					for(int i = 0; i < distance - 4;i += 4)
 					{
 						this.Height -= 4;
 						((XPTaskPane)this.Parent).GroupMoved(this.Name,-4,this.Top);
@@ -407,11 +405,10 @@ namespace Cylerio.Software.Controls
 				else
 				{
 					// Expands back to the height saved when the group was last collapsed.
-					delt = oldHeight - title.Height;
+					distance = oldHeight - title.Height;
 					pic.ImageIndex = pic.ImageIndex + 1;
 					pic.Refresh();
-					i = 0;
-					for(; i < delt - 4;i += 4)
+					for(int i = 0; i < distance - 4;i += 4)
 					{
 						this.Height += 4;
 						((XPTaskPane)this.Parent).GroupMoved(this.Name,4,this.Top);
